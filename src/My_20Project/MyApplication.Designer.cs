@@ -1,0 +1,15 @@
+#pragma warning disable 1591
+
+namespace RegisterSAP2000.My {
+    
+    
+    /// <summary>
+    /// MyApplication erweitern
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("MyTemplate", "10.0.0.0")]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    internal class MyApplication : global::Microsoft.VisualBasic.ApplicationServices.ConsoleApplicationBase {
+    }
+}
+
+#pragma warning restore 1591
