@@ -57,7 +57,7 @@ namespace RegisterSAP2000
             //First we need to find RegAsm.exe on this system, it is 
             //in the runtime directory of the current framework.
             //Get the directory and add RegAsm.exe to the end.
-            string regasmPath = RuntimeEnvironment.GetRuntimeDirectory() + "regasm.exe";
+            string regasmPath = System.IO.Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "regasm.exe");
 
             //On 64-bit Windows there are two copies of each framework version, 
             // one in Microsoft.NET\Framework and one in Microsoft.NET\Framework64. 
