@@ -21,7 +21,7 @@ namespace RegisterSAP2000
             try
             {
 
-                Process process = new Process();
+                using Process process = new Process();
                 ProcessStartInfo startInfo = process.StartInfo;
                 startInfo.FileName = "regsvr32.exe";
                 startInfo.Arguments = "-s " + assemblyName;
@@ -102,7 +102,7 @@ namespace RegisterSAP2000
             try
             {
 
-                Process process = new Process();
+                using Process process = new Process();
                 ProcessStartInfo startInfo = process.StartInfo;
                 startInfo.FileName = regasmPath;
                 startInfo.Arguments = assemblyName + swiches;
