@@ -1,8 +1,6 @@
-#if true
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System;
-#endif
 
 namespace RegisterSAP2000
 {
