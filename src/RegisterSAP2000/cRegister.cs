@@ -82,15 +82,15 @@ namespace RegisterSAP2000
                 string LogMessage = 
                     "Registering " + assemblyName + " with " + regasmPath;
 
-                string LogName = "RegisterSAP2000";
-                string LogSource = "Application";
+                string LogSource = "RegisterSAP2000";
+                string LogName = "Application";
 
-                if (!EventLog.SourceExists(LogName))
+                if (!EventLog.SourceExists(LogSource))
                 {
-                    EventLog.CreateEventSource(LogName, LogSource);
+                    EventLog.CreateEventSource(LogSource, LogName);
                 }
 
-                EventLog.WriteEntry(LogName, LogMessage);
+                EventLog.WriteEntry(LogSource, LogMessage);
             }
             catch (Exception e)
             {
